@@ -5,8 +5,7 @@ using UnityEngine.UI;
 
 public static class MainScene {
 
-	// The game has one level, "Main".
-	public static void Build (string level) {
+	public static void Build () {
 		GameObject forSound = new GameObject ("ForSound");
 		AudioSource[] tracks = { forSound.AddComponent<AudioSource> (), forSound.AddComponent<AudioSource> (), forSound.AddComponent<AudioSource> (), forSound.AddComponent<AudioSource> () };
 		BGSound sound = forSound.AddComponent<BGSound> ();

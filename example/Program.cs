@@ -16,7 +16,7 @@ public static class Program {
 
 	public static void Main () {
 		PlayerPrefs.SetInt ("Flying_Game_Sound", 1);
-		Application.levelBuilder = MainScene.Build;
+		Application.levels ["Main"] = MainScene.Build;
 		Application.LoadLevel ("Main");
 		Run (1);
 		GameObject car = GameObject.FindWithTag ("Player");

@@ -196,12 +196,12 @@ namespace UnityEngine {
 	}
 
 	public static class Application {
-		// Host: builds the named level, as its scene file would in Unity.
-		public static System.Action<string> levelBuilder;
+		// Host: builds each level by name, as its scene file would in Unity.
+		public static Dictionary<string, System.Action> levels = new Dictionary<string, System.Action> ();
 
 		public static void LoadLevel (string name) {
 			GameObject.live.FindAll (go => !go.kept).ForEach (go => go.Kill ());
-			levelBuilder (name);
+			levels [name] ();
 		}
 	}
 
