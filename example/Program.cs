@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class Program {
 
-	static void Run (float seconds) {
+	public static void Run (float seconds) {
 		for (int frame = 0; frame < System.Math.Round (seconds * 60); frame++) {
 			Time.RunFrame (1f / 60);
 		}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Program;
 
 // The stand-in engine keeps one world.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -20,12 +21,6 @@ public class JobTests {
 		drive = car.GetComponent<DriveMe> ();
 		controller = car.GetComponent<RCCCarControllerV2> ();
 		play = GameObject.Find ("Main Camera").GetComponent<PlayArea> ();
-	}
-
-	static void Run (float seconds) {
-		for (int frame = 0; frame < System.Math.Round (seconds * 60); frame++) {
-			Time.RunFrame (1f / 60);
-		}
 	}
 
 	void Drive (float kmh) {
