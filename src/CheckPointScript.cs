@@ -31,13 +31,19 @@ public class CheckPointScript : MonoBehaviour {
 			} else {
 				checkPointForTimeMode ();
 			}
-			// Deactivating hides the checkpoint; the respawn coroutine started on this object
-			// still resumes because StartCoroutine ran before SetActive(false).
+			// Deactivating hides the checkpoint; its respawn runs on the camera's PlayArea, which
+			// stays active.
 			gameObject.SetActive (false);
 		}
 	}
 	void checkPointForFreeMode(){
-		StartCoroutine ("Reapwan");
+		GameObject goController = GameObject.Find ("Main Camera");
+		if (goController) {
+			PlayArea pA = goController.GetComponent<PlayArea> ();
+			if (pA) {
+				pA.StartCoroutine (Reapwan ());
+			}
+		}
 		// Coins persist in PlayerPrefs "CheckCoin", so the total carries across runs.
 		int coin = PlayerPrefs.GetInt ("CheckCoin");
 		coin = coin + 10;

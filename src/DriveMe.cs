@@ -328,6 +328,15 @@ public class DriveMe : MonoBehaviour {
 				StopCoroutine ("StartSkyFly");
 				StopCoroutine ("FanFlag");
 
+				GameObject go = GameObject.FindWithTag ("Player");
+				if (go) {
+					RCCCarControllerV2 carscript = go.GetComponent <RCCCarControllerV2>();
+					if (carscript) {
+						carscript.isDrive = true;
+						carscript.isSteerControl = true;
+						joystick.SetActive (false);
+					}
+				}
 			}
 		}
 		if (other.gameObject.tag == "CheckPoint") {

@@ -56,8 +56,12 @@ namespace UnityEngine {
 			transform = AddComponent<Transform> ();
 		}
 
+		// Hiding an object ends the coroutines of its behaviours, as in Unity.
 		public void SetActive (bool value) {
 			activeSelf = value;
+			if (!value) {
+				components.ForEach (c => (c as MonoBehaviour)?.routines.Clear ());
+			}
 		}
 
 		public T AddComponent<T> () where T : Component, new () {
@@ -114,7 +118,7 @@ namespace UnityEngine {
 	public class MonoBehaviour : Component {
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 		internal bool started;
-		List<(string name, IEnumerator routine, double due)> routines = new List<(string, IEnumerator, double)> ();
+		internal List<(string name, IEnumerator routine, double due)> routines = new List<(string, IEnumerator, double)> ();
 
 		internal void Call (string method, params object[] args) {
 			GetType ().GetMethod (method, Any)?.Invoke (this, BindingFlags.DoNotWrapExceptions, null, args, null);
@@ -124,6 +128,10 @@ namespace UnityEngine {
 		// the WaitForSeconds it yielded has passed.
 		public void StartCoroutine (string methodName) {
 			Step (methodName, (IEnumerator) GetType ().GetMethod (methodName, Any).Invoke (this, null));
+		}
+
+		public void StartCoroutine (IEnumerator routine) {
+			Step (null, routine);
 		}
 
 		public void StopCoroutine (string methodName) {
@@ -159,35 +167,35 @@ namespace UnityEngine {
 		public static float deltaTime { get; private set; }
 
 		// Host: runs one frame of dt seconds. Start comes before a behaviour's first update;
-		// coroutines go on while their object is hidden and end when it is destroyed.
+		// coroutines end when their object is hidden or destroyed.
 		public static void RunFrame (float dt) {
 			deltaTime = dt;
-			foreach (MonoBehaviour b in Behaviours (true)) {
+			foreach (MonoBehaviour b in Behaviours ()) {
 				if (!b.started) {
 					b.started = true;
 					b.Call ("Start");
 				}
 			}
-			foreach (MonoBehaviour b in Behaviours (true)) {
+			foreach (MonoBehaviour b in Behaviours ()) {
 				b.Call ("FixedUpdate");
 			}
-			foreach (MonoBehaviour b in Behaviours (true)) {
+			foreach (MonoBehaviour b in Behaviours ()) {
 				b.Call ("Update");
 			}
-			foreach (MonoBehaviour b in Behaviours (false)) {
+			foreach (MonoBehaviour b in Behaviours ()) {
 				b.Resume ();
 			}
-			foreach (MonoBehaviour b in Behaviours (true)) {
+			foreach (MonoBehaviour b in Behaviours ()) {
 				b.Call ("LateUpdate");
 			}
 			now += dt;
 			GameObject.live.FindAll (go => go.destroyAt <= now).ForEach (go => go.Kill ());
 		}
 
-		static IEnumerable<MonoBehaviour> Behaviours (bool activeOnly) {
+		static IEnumerable<MonoBehaviour> Behaviours () {
 			foreach (GameObject go in GameObject.live.ToArray ()) {
 				foreach (Component c in go.components.ToArray ()) {
-					if (c is MonoBehaviour b && !go.destroyed && (go.activeSelf || !activeOnly)) {
+					if (c is MonoBehaviour b && !go.destroyed && go.activeSelf) {
 						yield return b;
 					}
 				}

@@ -155,6 +155,12 @@ public class JobTests {
 		Assert.False (drive.IsFlyCar || drive.booster [0].isPlaying);
 		Assert.True (controller.isDrive && controller.isSteerControl);
 		Assert.Equal (-1, car.GetComponent<Animation> () ["Take 001"].speed);
+		drive.PlaneTakeClick ();
+		Drive (38);
+		Run (4);
+		car.SendMessage ("OnTriggerEnter", GameObject.Find ("CITY").GetComponent<Collider> ());
+		Assert.False (drive.IsFlyCar || drive.joystick.activeSelf);
+		Assert.True (controller.isDrive && controller.isSteerControl);
 	}
 
 	[Fact]
