@@ -106,8 +106,6 @@ namespace UnityEngine {
 	public class Animation : Component {
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState> ();
 
-		public bool isPlaying { get; private set; }
-
 		public AnimationState this [string name] {
 			get {
 				if (!states.ContainsKey (name)) {
@@ -118,7 +116,6 @@ namespace UnityEngine {
 		}
 
 		public void Play (string animation) {
-			isPlaying = true;
 		}
 	}
 
