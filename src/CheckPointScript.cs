@@ -41,7 +41,7 @@ public class CheckPointScript : MonoBehaviour {
 		if (goController) {
 			PlayArea pA = goController.GetComponent<PlayArea> ();
 			if (pA) {
-				pA.StartCoroutine (Reapwan ());
+				pA.StartCoroutine (Respawn ());
 			}
 		}
 		// Coins persist in PlayerPrefs "CheckCoin", so the total carries across runs.
@@ -65,7 +65,7 @@ public class CheckPointScript : MonoBehaviour {
 			}
 		}
 	}
-	IEnumerator Reapwan() {
+	IEnumerator Respawn() {
 		// The checkpoint returns after 10 seconds.
 		yield return new WaitForSeconds (10);
 		gameObject.SetActive (true);
