@@ -48,13 +48,11 @@ public class CheckPointScript : MonoBehaviour {
 		int coin = PlayerPrefs.GetInt ("CheckCoin");
 		coin = coin + 10;
 		PlayerPrefs.SetInt ("CheckCoin", coin);
-		coin = PlayerPrefs.GetInt ("CheckCoin");
 	}
 	void checkPointForTimeMode(){
 		int coin = PlayerPrefs.GetInt ("CheckCoin");
 		coin = coin + 20;
 		PlayerPrefs.SetInt ("CheckCoin", coin);
-		coin = PlayerPrefs.GetInt ("CheckCoin");
 
 		//playArea
 		GameObject goController = GameObject.Find ("Main Camera");
