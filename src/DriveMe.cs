@@ -55,10 +55,10 @@ public class DriveMe : MonoBehaviour {
 		foreach (ParticleSystem go in Smoke) {
 			go.Stop ();
 		}
-		StartCoroutine ("joystrickdelay");
+		StartCoroutine ("joystickdelay");
 
 	}
-	IEnumerator joystrickdelay() {
+	IEnumerator joystickdelay() {
 		joystick.SetActive (false);
 		yield return new WaitForSeconds (0.01f);
 		joystick.SetActive (false);
