@@ -48,12 +48,12 @@ public class DriveMe : MonoBehaviour {
 			}
 		}
 
-		foreach (ParticleSystem go in booster) {
-			go.Stop ();
+		foreach (ParticleSystem boost in booster) {
+			boost.Stop ();
 		}
 
-		foreach (ParticleSystem go in Smoke) {
-			go.Stop ();
+		foreach (ParticleSystem smoke in Smoke) {
+			smoke.Stop ();
 		}
 		StartCoroutine ("joystickdelay");
 
@@ -155,8 +155,8 @@ public class DriveMe : MonoBehaviour {
 			// them away.
 			GetComponent<Animation> () ["Take 001"].speed = 1;
 			GetComponent<Animation> ().Play ("Take 001");
-			foreach (ParticleSystem go in booster) {
-				go.Play ();
+			foreach (ParticleSystem boost in booster) {
+				boost.Play ();
 			}
 			IsFan = true;
 			// DestroyFan turns on 3 seconds after the fans open, so fan hits are ignored right
@@ -275,8 +275,8 @@ public class DriveMe : MonoBehaviour {
 		// From the fourth crash the car smokes; the fifth spawns the model-specific blast,
 		// disables steering, starts the game-over routines and hides the car.
 		if (collisionCount >= 4) {
-			foreach (ParticleSystem go in Smoke) {
-				go.Play ();
+			foreach (ParticleSystem smoke in Smoke) {
+				smoke.Play ();
 			}
 
 			if(collisionCount >= 5) {
@@ -298,9 +298,9 @@ public class DriveMe : MonoBehaviour {
 					if (pA) {
 						GameObject pgo = GameObject.FindGameObjectWithTag ("Player");
 						if (pgo) {
-							RCCCarControllerV2 csC = pgo.GetComponent<RCCCarControllerV2> ();
-							if (csC) {
-								csC.isSteerControl = false;
+							RCCCarControllerV2 carscript = pgo.GetComponent<RCCCarControllerV2> ();
+							if (carscript) {
+								carscript.isSteerControl = false;
 							}
 						}
 						pA.StartCoroutine ("callGameOver");
