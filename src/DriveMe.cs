@@ -44,8 +44,6 @@ public class DriveMe : MonoBehaviour {
 		goPlay = GameObject.Find ("MainCamera");
 		if(goPlay) {
 			PA = goPlay.GetComponent<PlayArea> ();
-			if(PA) {
-			}
 		}
 
 		foreach (ParticleSystem boost in booster) {
