@@ -95,8 +95,8 @@ public class CamHandle : MonoBehaviour
 			rotationVector.y = car.eulerAngles.y;				
 		}
 	
-		float acc = car.GetComponent<Rigidbody> ().velocity.magnitude;
+		float speed = car.GetComponent<Rigidbody> ().velocity.magnitude;
 		// Field of view widens with speed; at 20 m/s it is 40 + 20 * 0.5 = 50.
-		GetComponent<Camera> ().fieldOfView = DefaultFOV + acc * zoomRacio;
+		GetComponent<Camera> ().fieldOfView = DefaultFOV + speed * zoomRacio;
 	}
 }
